@@ -172,7 +172,7 @@ namespace UnityEngine {
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) {
             Vector2 dir = direction.normalized;
             RaycastHit2D hit = new RaycastHit2D();
-            foreach (BoxCollider2D box in Engine.objects.Where(g => g.inScene).SelectMany(g => g.components.OfType<BoxCollider2D>())) {
+            foreach (BoxCollider2D box in Object.FindObjectsOfType<BoxCollider2D>()) {
                 Vector2 centre = (Vector2)box.transform.position + box.offset;
                 float enter = 0, exit = distance;
                 if (!slab(origin.x, dir.x, centre.x, box.size.x / 2, ref enter, ref exit)) continue;

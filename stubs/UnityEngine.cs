@@ -42,6 +42,10 @@ namespace UnityEngine {
             else if (o is Component c) c.gameObject.removeComponent(c);
             else o.destroyed = true;
         }
+        /// <summary>Components of the objects in the loaded scenes.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object {
+            return Engine.objects.Where(g => g.inScene).SelectMany(g => g.components.OfType<T>()).ToArray();
+        }
         public static void DestroyImmediate(Object o) {
             Destroy(o);
         }
@@ -56,14 +60,16 @@ namespace UnityEngine {
         /// </summary>
         public static GameObject Instantiate(GameObject original) {
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-            GameObject clone = cloneTree(original, map);
-            clone.name = original.name + "(Clone)";
-            foreach (KeyValuePair<Object, Object> pair in map.ToList())
-                if (pair.Key is Component c && !(c is Transform))
-                    for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
-                        foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                            f.SetValue(pair.Value, remap(f.GetValue(c), map));
-            Engine.Refresh();
+            GameObject clone = null;
+            Engine.Build(() => {
+                clone = cloneTree(original, map);
+                clone.name = original.name + "(Clone)";
+                foreach (KeyValuePair<Object, Object> pair in map)
+                    if (pair.Key is Component c && !(c is Transform))
+                        for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+                            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                                f.SetValue(pair.Value, remap(f.GetValue(c), map));
+            });
             return clone;
         }
 
@@ -136,6 +142,10 @@ namespace UnityEngine {
 
         public T GetComponent<T>() {
             return components.OfType<T>().FirstOrDefault();
+        }
+
+        public T[] GetComponents<T>() {
+            return components.OfType<T>().ToArray();
         }
 
         public T GetComponentInChildren<T>() {
