@@ -25,15 +25,14 @@ public static class Host {
     static AudioClip[] soundClips;
 
     public static void Main(string[] args) {
-        Start(args.Length > 0 ? args[0] : "save");
-        Console.Write(Report());
+        Console.Write(Start(args.Length > 0 ? args[0] : "save"));
         string line;
         while ((line = Console.ReadLine()) != null)
             Console.Write(Tap(line));
     }
 
-    /// <summary>A new start, with the saves in savePath, at the title.</summary>
-    public static void Start(string savePath) {
+    /// <summary>A new start, with the saves in savePath, at the title; returns what was printed.</summary>
+    public static string Start(string savePath) {
         Engine.Reset();
         Directory.CreateDirectory(savePath);
         Application.persistentDataPath = savePath;
@@ -43,7 +42,7 @@ public static class Host {
         SceneManager.Register("prolog", () => { });
         SceneManager.Register("game", game);
         SceneManager.LoadScene("title");
-        Engine.Frame(frameTime);
+        return Tap(string.Empty);
     }
 
     /// <summary>Runs one line of taps and a second of frames; returns what was printed.</summary>
@@ -69,6 +68,8 @@ public static class Host {
         GameObject g = GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
         if (g == null) {
             Console.WriteLine("no active object " + name);
+        } else if (g.GetComponent<Button>() && !g.GetComponent<Button>().interactable) {
+            Console.WriteLine(name + " is locked");
         } else if (slide) {
             g.GetComponent<Slider>().value = float.Parse(words[2], CultureInfo.InvariantCulture);
         } else {
