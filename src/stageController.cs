@@ -136,7 +136,6 @@ public class stageController : MonoBehaviour {
         isMoving = true;
         undoGroup.Reset();
         stepNum++;
-        undoGroup.stepNum = stepNum;
         showStep();
 
         // The object goes first, so the player's entry is undone first.

@@ -355,7 +355,7 @@ namespace UnityEngine {
         }
 
         static IEnumerable<MonoBehaviour> running() {
-            return objects.Where(g => g.inScene).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m.enabled).ToArray();
+            return Object.FindObjectsOfType<MonoBehaviour>().Where(m => m.enabled).ToArray();
         }
 
         /// <summary>Runs one frame of the given length.</summary>
