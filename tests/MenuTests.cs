@@ -84,7 +84,7 @@ public class MenuTests : HostTest {
         Tap("stageInfoDialog closeDialog");
         Assert.False(GameObject.Find("stageInfoDialog(Clone)"));
         Tap("0102Button showStageInfoDialog", "stageInfoDialog closeDialog", "menuController fadeOutStagePanel");
-        scoreManager sm = GameObject.Find("menuController").GetComponent<menuController>().GetType().GetField("sm", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(menuController.Instance) as scoreManager;
+        scoreManager sm = (scoreManager)typeof(menuController).GetField("sm", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(menuController.Instance);
         Assert.Equal((0, 0, string.Empty), (sm.stageLv, sm.stageNum, sm.stageFloorData));
 
         Assert.Contains("[game]", Tap("menuController fadeInStagePanel 1", "0101Button showStageInfoDialog", "stageInfoDialog gotoStage"));
