@@ -16,7 +16,7 @@ public class Crypto
 
         using (MemoryStream memoryStream = new MemoryStream(Convert.FromBase64String(encryptedString)))
         using (CryptoStream cryptoStream = new CryptoStream(memoryStream, des.CreateDecryptor(), CryptoStreamMode.Read))
-        using (StreamReader streamReader = new StreamReader(cryptoStream, Encoding.ASCII))
+        using (StreamReader streamReader = new StreamReader(cryptoStream, Encoding.Default))
         {
             return streamReader.ReadToEnd();
         }

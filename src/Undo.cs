@@ -29,7 +29,8 @@ public class Undo
 		return new Undo () {
 				objectEntity = this.objectEntity,
 				undoType = this.undoType,
-				undoPos = this.undoPos
+				undoPos = this.undoPos,
+				objectDir = this.objectDir
 		};
 	}
 }

@@ -38,7 +38,7 @@ public class savedataManager : MonoBehaviour {
         // Fallback only for value types or when reading fails before assignment.
         Type retVal = (default(Type) != null) ? default(Type) : new Type();
 
-        if (br != null) {
+        if (br != null) using (br) {
             string data = br.ReadString();
 
             string decription = data;

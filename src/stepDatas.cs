@@ -38,6 +38,7 @@ public class stepDatas : ScriptableObject {
 			stage4Rates [i] = 0;
 			stage5Rates [i] = 0;
 		}
+		checkTotalStarNum ();
 	}
 
 	/// <summary>

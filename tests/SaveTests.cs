@@ -54,6 +54,7 @@ public class SaveTests : HostTest {
         string json = "{\"stageLv\":2,\"stageNum\":5}";
         Assert.NotEqual(json, Crypto.Encrypt(json));
         Assert.Equal(json, Crypto.Decrypt(Crypto.Encrypt(json)));
+        Assert.Equal("ハート", Crypto.Decrypt(Crypto.Encrypt("ハート")));
     }
 
     [Fact]
