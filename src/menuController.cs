@@ -264,12 +264,10 @@ public class menuController : MonoBehaviour {
 
         strs = new int[tileX, tileY];
 
-        string[] row = new string[tileY];
-        row = str.Split(rowSplit);
+        string[] row = str.Split(rowSplit);
 
         for (int i = 0; i < tileY; i++) {
-            string[] column = new string[tileY];
-            column = row[i].Split(colSplit);
+            string[] column = row[i].Split(colSplit);
 
             for (int j = 0; j < tileX; j++) {
                 strs[j, i] = int.Parse(column[j]);

@@ -61,7 +61,7 @@ public class objectController : MonoBehaviour {
     public bool checkMove(Direction dir) {
         // Casts one tile from the piece; a wall blocks, an object is pushable only if the cell
         // beyond it is empty.
-        RaycastHit2D hit = Physics2D.Raycast((Vector2)transform.position + (Vector2)directionToVector(dir) * sc.tileInterval, (Vector2)directionToVector(dir) * sc.tileInterval / 4, sc.tileInterval);
+        RaycastHit2D hit = Physics2D.Raycast((Vector2)transform.position + (Vector2)directionToVector(dir) * sc.tileInterval, directionToVector(dir) * sc.tileInterval / 4, sc.tileInterval);
 
         if (hit.collider != null) {
             Debug.Log(hit.collider);
@@ -88,7 +88,7 @@ public class objectController : MonoBehaviour {
 
     public bool checkNextObject(Direction dir) {
         // Any collider beyond the pushed object blocks, so two objects in a row cannot be pushed.
-        RaycastHit2D hit = Physics2D.Raycast((Vector2)transform.position + (Vector2)directionToVector(dir) * sc.tileInterval, (Vector2)directionToVector(dir) * sc.tileInterval / 4, sc.tileInterval);
+        RaycastHit2D hit = Physics2D.Raycast((Vector2)transform.position + (Vector2)directionToVector(dir) * sc.tileInterval, directionToVector(dir) * sc.tileInterval / 4, sc.tileInterval);
 
         if (hit.collider != null)
             return false;

@@ -128,8 +128,7 @@ public class stepDatas : ScriptableObject {
 	/// gives 7.
 	/// </summary>
 	public void checkTotalStarNum () {
-		int totalStarNumTemp;
-		totalStarNumTemp = 0;
+		int totalStarNumTemp = 0;
 		// Assumes every array has the same length as stage1Steps.
 		for (int i = 0; i < stage1Steps.Length; i++) {
 			totalStarNumTemp += stage1Rates [i];
