@@ -124,10 +124,10 @@ public class objectController : MonoBehaviour {
        // per move.
        if (!isMoving) {
             isMoving = true;
-            Undo undo_pointer = new Undo();
+            Undo undo = new Undo();
             // The undo entry stores the cell before the move.
-            undo_pointer.setInfo(gameObject, UndoType.move, new Vector2(gridX, gridY), dir);
-            sc.stackUndo(undo_pointer);
+            undo.setInfo(gameObject, UndoType.move, new Vector2(gridX, gridY), dir);
+            sc.stackUndo(undo);
             sc.moveObjectToGrid(new Vector2(gridX, gridY), new Vector2(x, y), objectNum, check, true);
             gridX = x;
             gridY = y;

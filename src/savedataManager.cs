@@ -9,7 +9,7 @@ public class savedataManager : MonoBehaviour {
     /// </summary>
     public static string fileName = "K7FPbc64";
 
-    public static void saveData<Type>(Type gameData) {
+    public static void saveData<T>(T gameData) {
         string data = JsonUtility.ToJson(gameData);
 
         string encription = data;
@@ -28,7 +28,7 @@ public class savedataManager : MonoBehaviour {
         bw.Close();
     }
 
-    public static Type loadData<Type>() where Type : new() {
+    public static T loadData<T>() where T : new() {
         string dataPath = Application.persistentDataPath + "/" + fileName;
         // FileMode.Open throws when no save file exists.
         FileStream fs = new FileStream(dataPath, FileMode.Open, FileAccess.Read);
@@ -36,7 +36,7 @@ public class savedataManager : MonoBehaviour {
 
 
         // Fallback only for value types or when reading fails before assignment.
-        Type retVal = (default(Type) != null) ? default(Type) : new Type();
+        T retVal = (default(T) != null) ? default(T) : new T();
 
         if (br != null) using (br) {
             string data = br.ReadString();
@@ -46,7 +46,7 @@ public class savedataManager : MonoBehaviour {
                 decription = Crypto.Decrypt(data);
             }
 
-            retVal = JsonUtility.FromJson<Type>(decription);
+            retVal = JsonUtility.FromJson<T>(decription);
 
             br.Close();
         }
