@@ -47,8 +47,6 @@ public class savedataManager : MonoBehaviour {
             }
 
             retVal = JsonUtility.FromJson<T>(decription);
-
-            br.Close();
         }
 
         return retVal;
